@@ -293,6 +293,7 @@ public class Adunion4Unity {
                 SecureSaveGameManager.saveHasCar2(true, true);
                 car2.SetActive(false);
                 Instance.ShowVideoIcon("310_icon");
+                return;
             }
             else if (value - 1 > 0)
             {
@@ -314,6 +315,7 @@ public class Adunion4Unity {
                 SecureSaveGameManager.saveHasCar3(true, true);
                 car3.SetActive(false);
                 Instance.ShowVideoIcon("415_icon");
+                return;
             }
             else if (value - 1 > 0)
             {
@@ -439,14 +441,8 @@ public class Adunion4Unity {
     }
 }
 
-public class AdVedioCallBack : MonoBehaviour
+public partial class AdVedioCallBack : MonoBehaviour
 {
-    public enum Video
-    {
-        Car,
-        Level
-    }
-
     float adTime = 0.3f;
 
     private System.Action callback;
@@ -456,19 +452,6 @@ public class AdVedioCallBack : MonoBehaviour
 
     public static bool pauseBug = true;
 
-    public static AdVedioCallBack.Video type = AdVedioCallBack.Video.Car;
-
-    public static AdVedioCallBack Instance
-    {
-        get
-        {
-            if (mInstance == null)
-            {
-                mInstance = new AdVedioCallBack();
-            }
-            return mInstance;
-        }
-    }
     void Awake()
     {
         Debug.Log("+++AdVedioCallBack Awake: ");

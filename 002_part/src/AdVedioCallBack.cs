@@ -6,7 +6,7 @@ using WELSAVEL.Constant;
 /// <summary>
 /// 视频播放回调
 /// </summary>
-public class AdVedioCallBack : MonoBehaviour
+public partial class AdVedioCallBack : MonoBehaviour
 {
     /// <summary>
     /// 不同的广告类型
@@ -89,16 +89,5 @@ public class AdVedioCallBack : MonoBehaviour
     public void ResetCallback()
     {
         _Callback = do_nothing;
-    }
-    public void SetCallback(System.Action callback)
-    {
-        _Callback = () =>
-        {
-            callback();
-        };
-    }
-    public void DoDelay(string delaytime)
-    {
-        StartCoroutine(OnDelayVedio(delaytime));
     }
 }

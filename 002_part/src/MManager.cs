@@ -211,7 +211,7 @@ public class MManager : MonoBehaviour
 	}
 	public virtual void playPressed()
 	{
-		AdVedioCallBack.type = AdVedioCallBack.Video.Base;
+		AdVedioCallBack.type = AdVedioCallBack.Video.Car;
 		Adunion4Unity.Instance.ShowCarVideoIcon();
 		StartCoroutine(fadeInPanel(carsDialog, 4));
 	}
@@ -294,7 +294,7 @@ public class MManager : MonoBehaviour
 		}
 		else
 		{
-			AdVedioCallBack.type = AdVedioCallBack.Video.Car;
+			AdVedioCallBack.type = AdVedioCallBack.Video.Level;
 			Adunion4Unity.Instance.ShowVideoIcon("unlock_icon");
 		}
 
@@ -316,7 +316,7 @@ public class MManager : MonoBehaviour
 		}
 		else
 		{			
-			AdVedioCallBack.type = AdVedioCallBack.Video.Car;
+			AdVedioCallBack.type = AdVedioCallBack.Video.Level;
 			Adunion4Unity.Instance.ShowVideoIcon("unlock_icon");
 		}
 		}
@@ -342,7 +342,7 @@ public class MManager : MonoBehaviour
 		}
 		else
 		{
-			AdVedioCallBack.type = AdVedioCallBack.Video.Car;
+			AdVedioCallBack.type = AdVedioCallBack.Video.Level;
 			Adunion4Unity.Instance.ShowVideoIcon("unlock_icon");
 		}
 		}
@@ -370,7 +370,7 @@ public class MManager : MonoBehaviour
 		}
 		else
 		{
-			AdVedioCallBack.type = AdVedioCallBack.Video.Car;
+			AdVedioCallBack.type = AdVedioCallBack.Video.Level;
 			Adunion4Unity.Instance.ShowVideoIcon("unlock_icon");
 		}
 		}
@@ -396,7 +396,7 @@ public class MManager : MonoBehaviour
 		}
 		else
 		{
-			AdVedioCallBack.type = AdVedioCallBack.Video.Car;
+			AdVedioCallBack.type = AdVedioCallBack.Video.Level;
 			Adunion4Unity.Instance.ShowVideoIcon("unlock_icon");
 			
 		}
@@ -475,14 +475,14 @@ public class MManager : MonoBehaviour
 	public virtual void buyCar5Pressed()
 	{
 		
-		 Adunion4Unity.Instance.Pay(0);
 		AdPayCallback.Instance.SetCallback(PayCallback_car5);
+		Adunion4Unity.Instance.Pay(0);
 		
 	}
 	public virtual void buyLevel2Pressed()
 	{
-		Adunion4Unity.Instance.Pay(1);
 		AdPayCallback.Instance.SetCallback(PayCallback_street);
+		Adunion4Unity.Instance.Pay(1);
 	}
 	
 	public virtual void exitPressed()
