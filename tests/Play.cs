@@ -10,10 +10,11 @@ static class Play
 {
     static StringWriter log;
 
-    /// <summary>An empty save and the bridge started as the game starts it, what is pending done, and a new log.</summary>
+    /// <summary>An empty save, nothing owned, the bridge started as the game starts it, what is pending done, and a new log.</summary>
     public static void Start()
     {
         PlayerPrefs.DeleteAll();
+        Globals.hasCar2 = Globals.hasCar3 = Globals.hasCar4 = Globals.hasCar5 = Globals.hasLevel2 = Globals.openedMainMenu = false;
         JCWrapper.initSDK();
         _ = Adunion4Unity.Instance;
         Engine.Wait(1);
@@ -24,11 +25,10 @@ static class Play
 
     public static bool Logged(string text) => log.ToString().Contains(text);
 
-    /// <summary>The menu scene as the start loads it, after its first frame, with these coins saved and nothing owned.</summary>
+    /// <summary>The menu scene as the start loads it, after its first frame, with these coins saved.</summary>
     public static MManager Menu(int coins = 0)
     {
         Start();
-        Globals.hasCar2 = Globals.hasCar3 = Globals.hasCar4 = Globals.hasCar5 = Globals.hasLevel2 = Globals.openedMainMenu = false;
         SecureSaveGameManager.saveTotalCoins(coins, false);
         var menu = Scene.LoadMenu();
         Engine.Step();
