@@ -115,8 +115,9 @@ namespace UnityEngine
             for (; frames > 0; frames--)
             {
                 var live = scene.Where(g => g.activeSelf).SelectMany(g => g.components).ToList();
-                foreach (var component in live.Where(started.Add))
-                    Call(component, "Start");
+                foreach (var component in live)
+                    if (started.Add(component))
+                        Call(component, "Start");
                 foreach (var component in live.Where(c => c.gameObject.activeSelf))
                     Call(component, "Update");
                 foreach (var routine in routines.Where(r => r.frame < frame && r.wake <= Time.realtimeSinceStartup).ToList())
