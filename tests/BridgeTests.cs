@@ -185,7 +185,7 @@ public class BridgeTests
             Assert.Equal(coins, ads.RewardVideo(100));
         }
         ads.SetTime();
-        Assert.Equal(System.DateTime.Now.Day, PlayerPrefs.GetInt("last_time"));
+        Assert.Equal(System.DateTime.Today, System.DateTime.MinValue.AddDays(PlayerPrefs.GetInt("last_time")));
         Assert.True(Adunion4Unity.SetWord1("One Time Offer"));
         Assert.False(Adunion4Unity.SetWord1("Buy"));
         Assert.False(ads.OnBtnClick(new GameObject("Hello")));

@@ -141,7 +141,7 @@ public class MenuTests
         menu.musicSlider.value = 0.7f;
         menu.Press("musicSliderChanged");
         Assert.Equal((0.3f, 0.7f), (SoundManager.soundVolume, SoundManager.musicVolume));
-        foreach (var (mode, label) in new[] { (ControllerMode.DIGITAL, "TOUCH"), (ControllerMode.WHEEL, "ANALOG"), (ControllerMode.ANALOG, "TILT") })
+        foreach (var (mode, label) in new[] { (ControllerMode.DIGITAL, "TOUCH"), (ControllerMode.WHEEL, "WHEEL"), (ControllerMode.ANALOG, "TILT") })
         {
             menu.Press("controlMethodPressed");
             Assert.Equal((mode, label), (GameStateManager.controllerMode, menu.controlModeLabel.text));

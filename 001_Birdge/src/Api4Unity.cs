@@ -169,11 +169,12 @@ public class Adunion4Unity {
 
     public void SetTime()
     {
+        int today = (System.DateTime.Today - System.DateTime.MinValue).Days;
         Debug.Log("+++ current day:" + System.DateTime.Now.Day);
-        if (System.DateTime.Now.Day != PlayerPrefs.GetInt("last_time", 0))
+        if (today != PlayerPrefs.GetInt("last_time", 0))
             notLogin = true;
 
-        PlayerPrefs.SetInt("last_time", System.DateTime.Now.Day);
+        PlayerPrefs.SetInt("last_time", today);
     }
 
     public void Pay(int payid)

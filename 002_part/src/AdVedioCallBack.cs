@@ -61,6 +61,7 @@ public partial class AdVedioCallBack : MonoBehaviour
     {
         yield return new WaitForSeconds(3.0f);
         _Callback();
+        ResetCallback();
     }
 
     /// <summary>
@@ -80,6 +81,7 @@ public partial class AdVedioCallBack : MonoBehaviour
         if (JCConstant.CALLBACKVEDIO_SUCC.CompareTo(obj)==0)
         {
             _Callback();
+            ResetCallback();
         }
     }
 

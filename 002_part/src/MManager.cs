@@ -673,7 +673,7 @@ public class MManager : MonoBehaviour
 		else if(GameStateManager.controllerMode == ControllerMode.DIGITAL)
 		{
 			GameStateManager.controllerMode = ControllerMode.WHEEL;
-			controlModeLabel.text = "ANALOG";
+			controlModeLabel.text = "WHEEL";
 		}
 		else if(GameStateManager.controllerMode == ControllerMode.WHEEL)
 		{
