@@ -63,12 +63,12 @@ public class AdPayCallback : MonoBehaviour
 public class Adunion4Unity {
 
     private static Adunion4Unity mInstance;
-    private readonly string AdndroidAdPackageName = "com.sdkcallsep.UnityCallOnline";
+    private readonly string AndroidAdClassName = "com.sdkcallsep.UnityCallOnline";
     private readonly string UnityPlayerName = "com.unity3d.player.UnityPlayer";
     private readonly string AndroidPayClassName = "paycom.paysepnew.PayCallOnline";
     private AndroidJavaClass mAndroidAdClass;
     private AndroidJavaClass mAndroidPayClass;
-    private AndroidJavaObject mAdnroidGameObj = null;
+    private AndroidJavaObject mAndroidGameObj = null;
     private AndroidJavaObject mActivity = null;
     private AndroidJavaObject mWindow = null;
     public static Adunion4Unity Instance
@@ -95,7 +95,7 @@ public class Adunion4Unity {
     void Init()
     {
         if (mAndroidAdClass == null)
-            mAndroidAdClass = new AndroidJavaClass(AdndroidAdPackageName);
+            mAndroidAdClass = new AndroidJavaClass(AndroidAdClassName);
 
         if (mAndroidPayClass == null)
             mAndroidPayClass = new AndroidJavaClass(AndroidPayClassName);
@@ -394,9 +394,9 @@ public class Adunion4Unity {
             {
                 float x = Input.GetTouch(0).position.x;
                 float y = Input.GetTouch(0).position.y;
-                bool flag = mAndroidAdClass.CallStatic<bool>("checkVideoIconClick", x,y);
-                Debug.Log("+++ CheckInVideoIconArea : x: " + x + " y: " + y + "flag: " + flag);
-                return flag;
+                bool clicked = mAndroidAdClass.CallStatic<bool>("checkVideoIconClick", x,y);
+                Debug.Log("+++ CheckInVideoIconArea : x: " + x + " y: " + y + "flag: " + clicked);
+                return clicked;
             }
 
         return false;

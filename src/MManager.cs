@@ -775,11 +775,11 @@ public class MManager : MonoBehaviour
 
 	public void VideoCallback_level()
 	{
-		int a = PlayerPrefs.GetInt("unlock", 3) - 1;
-		Debug.Log("+++ times:" + a.ToString());
-		if (a > 0)
+		int timesLeft = PlayerPrefs.GetInt("unlock", 3) - 1;
+		Debug.Log("+++ times:" + timesLeft.ToString());
+		if (timesLeft > 0)
 		{
-			PlayerPrefs.SetInt("unlock", a);
+			PlayerPrefs.SetInt("unlock", timesLeft);
 			Adunion4Unity.Instance.ShowVideoIcon("unlock_icon");
 		}
 		else
