@@ -1,6 +1,7 @@
 using UnityEngine;
 using System;
 using System.Collections;
+using WELSAVEL.Constant;
 
 public class AdPayCallback : MonoBehaviour
 {
@@ -423,7 +424,7 @@ public class Adunion4Unity {
 
     public void RandomReward()
     {
-        int r = (int)UnityEngine.Random.Range(1, 10);
+        int r = UnityEngine.Random.Range(1, 10);
 
         if (r < 5)
             gameReward = 2;
@@ -468,7 +469,7 @@ public partial class AdVedioCallBack : MonoBehaviour
         if (!string.IsNullOrEmpty(result))
         {
             string[] str = result.Split(',');
-            if (str[0].Equals("1"))
+            if (str[0].Equals(JCConstant.CALLBACKVEDIO_SUCC))
             {
                 Debug.Log("+++AdVedioCallBack str : " + str[0]);
 
